@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class OlyBubble : MonoBehaviour
+{
+    [SerializeField]
+    private MovingObject m_moving;
+
+    [SerializeField]
+    private Vector3 m_startPos;
+
+    [SerializeField]
+    private GameObject m_bubbles;
+
+    [SerializeField]
+    private GameObject m_particles;
+
+    [SerializeField]
+    private SoundLaunch m_bubbleSound;
+
+    /// <summary>
+    /// Each enable puts the bubble back at its start and shows it intact again.
+    /// </summary>
+    private void OnEnable()
+    {
+        RunBubbles();
+    }
+
+    private void OnDisable()
+    {
+        base.transform.localPosition = m_startPos;
+        m_moving.enabled = false;
+    }
+
+    public void RunBubbles()
+    {
+        base.transform.localPosition = m_startPos;
+        m_moving.enabled = true;
+        m_bubbles.SetActive(value: true);
+        // The burst particles stay stopped and hidden until the player touches the bubble.
+        m_particles.particleSystem.Stop();
+        m_particles.SetActive(value: false);
+    }
+
+    /// <summary>
+    /// Only the player bursts the bubble. Movement is not stopped here, so the burst keeps
+    /// travelling.
+    /// </summary>
+    private void OnTriggerEnter2D(Collider2D _col)
+    {
+        OlyRunManager component = _col.GetComponent<OlyRunManager>();
+        if ((bool)component)
+        {
+            m_bubbles.SetActive(value: false);
+            m_particles.SetActive(value: true);
+            m_particles.particleSystem.Play();
+            m_particles.particleSystem.enableEmission = true;
+            m_bubbleSound.playAsFx();
+        }
+    }
+}

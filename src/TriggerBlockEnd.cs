@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class TriggerBlockEnd : MonoBehaviour
+{
+    /// <summary>
+    /// Recycles an obstacle leaving this trigger, whether the collider sits on the MovingObject
+    /// itself or on a child of it.
+    /// </summary>
+    private void OnTriggerExit2D(Collider2D _col)
+    {
+        MovingObject movingObject = _col.GetComponent<MovingObject>();
+        if (!movingObject)
+        {
+            movingObject = _col.GetComponentInParent<MovingObject>();
+        }
+        if ((bool)movingObject)
+        {
+            movingObject.Stop();
+            movingObject.AddToSpawner();
+        }
+    }
+
+    /// <summary>
+    /// Calls onLoose on every physics step the player stays inside, not just once.
+    /// </summary>
+    private void OnTriggerStay2D(Collider2D _col)
+    {
+        OlyRunManager component = _col.GetComponent<OlyRunManager>();
+        if ((bool)component && component.onLoose != null)
+        {
+            component.onLoose();
+        }
+    }
+}
