@@ -18,6 +18,7 @@ public class ScaleWidth : MonoBehaviour
 	
 	void Start () 
 	{
+		rescale();
 	}
 	
 

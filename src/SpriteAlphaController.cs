@@ -66,9 +66,9 @@ public class SpriteAlphaController : MonoBehaviour
             {
                 totalDuration = 0.1f;
             }
-            // totalDuration acts as a rate in alpha per second: 2 takes a fade from 0 to 1 in 0.5
-            // s. A non-positive value is replaced above so alpha still moves.
-            float num = totalDuration * Time.deltaTime;
+            // Alpha moves by this frame's share of totalDuration, so a fade from 0 to 1 takes
+            // totalDuration seconds. A non-positive value is replaced above for the division.
+            float num = Time.deltaTime / totalDuration;
             if (increasing)
             {
                 sprite.alpha += num;

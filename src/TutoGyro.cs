@@ -61,5 +61,17 @@ public class TutoGyro : MonoBehaviour
 		{
 			pos += new Vector3(0, m_phases[m_phaseIndex], 0);
 		}
+		
+		// The object goes toward pos while the tablet leans the step's way from its last rotation.
+		m_movingObject.localPosition = Vector3.MoveTowards(m_movingObject.localPosition, pos, m_distanceBase);
+		float angle = m_angleBase * Mathf.Sign(m_phases[m_phaseIndex]);
+		m_tablet.localRotation = m_lastRotation * (m_horizontalPart ? Quaternion.Euler(0, 0, -angle) : Quaternion.Euler(angle, 0, 0));
+		
+		if(m_movingObject.localPosition == pos)
+		{
+			m_lastPosition = pos;
+			m_horizontalPart = !m_horizontalPart;
+			m_phaseIndex = (m_phaseIndex + 1) % m_phases.Length;
+		}
 	}
 }

@@ -1,0 +1,6 @@
+public enum ActionList
+{
+	Draw,
+	Erase,
+	Stick
+}

@@ -1,0 +1,5 @@
+public enum CalibrationStatus
+{
+	NeedCalibration,
+	Calibrated
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class TriggerExit : MonoBehaviour
+{
+    /// <summary>
+    /// The player has reached the way out of the maze.
+    /// </summary>
+    private void OnTriggerEnter2D(Collider2D _col)
+    {
+        ChloeSpaceManager component = _col.GetComponent<ChloeSpaceManager>();
+        if ((bool)component)
+        {
+            component.onExitReached();
+        }
+    }
+}

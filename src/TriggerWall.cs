@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class TriggerWall : MonoBehaviour
+{
+    /// <summary>
+    /// The player bumps into the wall.
+    /// </summary>
+    private void OnCollisionEnter2D(Collision2D _col)
+    {
+        ChloeSpaceManager component = _col.gameObject.GetComponent<ChloeSpaceManager>();
+        if ((bool)component)
+        {
+            component.onWallHit();
+        }
+    }
+}
