@@ -30,52 +30,58 @@ public static class Program
         string line;
         while ((line = input.ReadLine()) != null)
         {
-            string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            switch (w.FirstOrDefault())
-            {
-                case null:
-                    break;
-                case "wait":
-                    Driver.Run(float.Parse(w[1]));
-                    break;
-                case "hold":
-                case "release":
-                    Input.SetKey(Enum.Parse<KeyCode>(w[1]), w[0] == "hold");
-                    break;
-                case "tilt":
-                    Input.acceleration = new Vector3(float.Parse(w[1]), float.Parse(w[2]), float.Parse(w[3]));
-                    break;
-                case "click":
-                    Press(w[1], w[2], w[1], w[2]);
-                    break;
-                case "swipe":
-                    Press(w[1], w[2], w[3], w[4]);
-                    break;
-                case "send":
-                    GameObject target = GameObject.Find(w[1]);
-                    if (target == null)
-                    {
-                        Console.WriteLine("no object " + w[1]);
-                        break;
-                    }
-                    target.SendMessage(w[2], w.Length > 3 ? GameObject.Find(w[3]) : null);
-                    break;
-                case "screen":
-                    Screen.width = int.Parse(w[1]);
-                    Screen.height = int.Parse(w[2]);
-                    break;
-                case "show":
-                    foreach (GameObject root in Driver.Roots())
-                    {
-                        Show(root, 0);
-                    }
-                    break;
-                default:
-                    Console.WriteLine("unknown command: " + line);
-                    break;
-            }
+            Execute(line);
         }
         return true;
+    }
+
+    /// <summary>Runs one typed command on the loaded scene.</summary>
+    public static void Execute(string line)
+    {
+        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        switch (w.FirstOrDefault())
+        {
+            case null:
+                break;
+            case "wait":
+                Driver.Run(float.Parse(w[1]));
+                break;
+            case "hold":
+            case "release":
+                Input.SetKey(Enum.Parse<KeyCode>(w[1]), w[0] == "hold");
+                break;
+            case "tilt":
+                Input.acceleration = new Vector3(float.Parse(w[1]), float.Parse(w[2]), float.Parse(w[3]));
+                break;
+            case "click":
+                Press(w[1], w[2], w[1], w[2]);
+                break;
+            case "swipe":
+                Press(w[1], w[2], w[3], w[4]);
+                break;
+            case "send":
+                GameObject target = GameObject.Find(w[1]);
+                if (target == null)
+                {
+                    Console.WriteLine("no object " + w[1]);
+                    break;
+                }
+                target.SendMessage(w[2], w.Length > 3 ? GameObject.Find(w[3]) : null);
+                break;
+            case "screen":
+                Screen.width = int.Parse(w[1]);
+                Screen.height = int.Parse(w[2]);
+                break;
+            case "show":
+                foreach (GameObject root in Driver.Roots())
+                {
+                    Show(root, 0);
+                }
+                break;
+            default:
+                Console.WriteLine("unknown command: " + line);
+                break;
+        }
     }
 
     /// <summary>Mouse button 0 down at the first point on one frame, up at the second on the next.</summary>
