@@ -158,6 +158,28 @@ public class RunnerTests
     }
 
     [Fact]
+    public void EndCounterReachesItsTargetAndCallsBackOnce()
+    {
+        Load("runner");
+        Do("wait 1.1");
+        Find("HUD/Finish").SetActive(true);
+        UILabel label = Get<UILabel>("HUD/Finish/DistanceCounter");
+        int calls = 0;
+        label.GetComponent<LabelIncrementDisplay>().startIncrement(50, () => calls++);
+        Do("wait 0.5");
+        Assert.Equal("25", label.text);
+        Assert.Equal(0, calls);
+        Do("wait 1");
+        Assert.Equal("50", label.text);
+        Assert.Equal(1, calls);
+
+        label.GetComponent<LabelIncrementDisplay>().startIncrement(0, () => calls++);
+        Do("wait 0.02");
+        Assert.Equal("0", label.text);
+        Assert.Equal(2, calls);
+    }
+
+    [Fact]
     public void BackgroundScrollsAndFitsAWideScreen()
     {
         Load("runner");
