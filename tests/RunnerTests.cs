@@ -128,11 +128,11 @@ public class RunnerTests
         }
         Vector3 stopped = At("InGame/Player");
         int fadeIn = 0, fadeOut = 0;
-        for (; fade.alpha < 1f; fadeIn++)
+        for (; fade.alpha < 1f && fadeIn < 100; fadeIn++)
         {
             Do("wait 0.02");
         }
-        for (; fade.alpha > 0f; fadeOut++)
+        for (; fade.alpha > 0f && fadeOut < 100; fadeOut++)
         {
             Do("wait 0.02");
         }
