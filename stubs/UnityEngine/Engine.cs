@@ -70,14 +70,13 @@ namespace UnityEngine
 
     public enum ScreenOrientation
     {
-        LandscapeLeft,
-        LandscapeRight
+        LandscapeLeft
     }
 
     public static class Screen
     {
-        public static int width { get; set; } = 1024;
-        public static int height { get; set; } = 768;
+        public static int width { get; set; }
+        public static int height { get; set; }
         public static ScreenOrientation orientation { get; set; }
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;

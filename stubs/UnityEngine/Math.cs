@@ -139,16 +139,10 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random s_random = new System.Random(0);
-        static int s_seed;
 
         public static int seed
         {
-            get => s_seed;
-            set
-            {
-                s_seed = value;
-                s_random = new System.Random(value);
-            }
+            set => s_random = new System.Random(value);
         }
 
         /// <summary>The top is excluded.</summary>
