@@ -34,6 +34,8 @@ public class ChloeSpaceManager : MonoBehaviour
 	
 	private float m_tempDistance;
 	
+	private bool m_paused;
+	
 	
 	
 	
@@ -66,6 +68,9 @@ public class ChloeSpaceManager : MonoBehaviour
 	
 	public void init()
 	{
+		// A lost game disabled this component; a new session needs Update again.
+		enabled = true;
+		m_paused = false;
 		m_move.disableMove();
 		
 		m_oxygenLevel = 100;
@@ -83,8 +88,8 @@ public class ChloeSpaceManager : MonoBehaviour
 	
 	public void togglePause()
 	{
-		// The collider's enabled state doubles as the not-paused flag.
-		if(collider2D.enabled)
+		m_paused = !m_paused;
+		if(m_paused)
 			pause();
 		else
 			unpause();

@@ -42,8 +42,9 @@ public class DrawingsHUDManager : MonoBehaviour
 		
 		for(int i = 0; i <= drawings.Length-1; i++)
 		{
-			// Thumbnail slot i opens drawing i of the current collection.
-			if(drawings[i].gameObject == _sender)
+			// Thumbnail slot i opens drawing i of the current collection. A slot past the collection's
+			// drawings only keeps an old sprite and opens nothing.
+			if(drawings[i].gameObject == _sender && i < currentCollection.data.drawings.Length)
 			{
 				coloringManager.GeneratePicture(currentCollection.data.drawings[i].path);
 				break;

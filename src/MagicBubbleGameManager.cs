@@ -67,6 +67,7 @@ public class MagicBubbleGameManager : MonoBehaviour
 	
 	private bool isPaused;
 	private bool gameRunning;
+	private bool runningBeforePause;
 	
 	[SerializeField]
 	private int startCoundown;
@@ -446,9 +447,24 @@ public class MagicBubbleGameManager : MonoBehaviour
 	
 	public void pauseGame()
 	{	
-		stopTime();
+		// Resuming gives back the running state that pausing stopped, or the one a countdown set
+		// during the pause.
+		if(!isPaused)
+		{
+			runningBeforePause = gameRunning;
+			stopTime();
+		}
+		else if(runningBeforePause)
+		{
+			gameRunning = true;
+		}
 		
 		m_player.togglePause();
+		// Out of play (help, countdown, maze slide, end) the player stays stopped on resume.
+		if(isPaused && (!gameRunning || m_moveMazePhase))
+		{
+			m_player.pause();
+		}
 		
 		isPaused = !isPaused;
 		Debug.Log("pause game "+isPaused);

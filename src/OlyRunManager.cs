@@ -40,6 +40,8 @@ public class OlyRunManager : MonoBehaviour
 
     private float m_tempDistance;
 
+    private bool m_paused;
+
     /// <summary>
     /// Distance is seconds spent unpaused, not world units.
     /// </summary>
@@ -58,6 +60,7 @@ public class OlyRunManager : MonoBehaviour
 
     public void init()
     {
+        m_paused = false;
         m_move.disableMove();
         m_move.resetSpeed();
         m_startX = m_move.transform.localPosition.x;
@@ -73,9 +76,9 @@ public class OlyRunManager : MonoBehaviour
 
     public void togglePause()
     {
-        // The collider's enabled state is the pause state. Pausing disables the collider, which
-        // also stops triggers and collisions.
-        if (GetComponent<Collider2D>().enabled)
+        // Pausing disables the collider, which also stops triggers and collisions.
+        m_paused = !m_paused;
+        if (m_paused)
         {
             pause();
         }

@@ -24,6 +24,7 @@ public class ColoringTests
         Do("send HUD SelectCollection SeaCollection");
         Assert.Equal("thumb_fish", Get<UISprite>("Thumb1").spriteName);
         Assert.Equal("thumb_dog", Get<UISprite>("Thumb2").spriteName);
+        Assert.Empty(Do("send HUD SelectDrawings Thumb2"));
         Assert.Equal("cover_animals", Get<UISprite>("HUD/Cover").spriteName);
         Assert.Equal("cover_sea", Get<UISprite>("SeaCollection/SeaCover").spriteName);
     }

@@ -132,6 +132,8 @@ public class MazeTests
 
         Do("send GameManager pauseGame");
         Assert.Equal(speed, body.velocity);
+        Do("wait 101");
+        Assert.True(Find("HUD/Finish").activeSelf);
     }
 
     [Fact]
@@ -149,8 +151,9 @@ public class MazeTests
         Assert.Equal(new[] { true, false, false }, new[] { 1, 2, 3 }.Select(i => Find("HUD/Finish/Rating/Star" + i).activeSelf));
         Assert.Equal(new[] { 65, 4, 6 }, new[] { "Distance", "Star", "StarTotal" }.Select(k => ES2.Load<int>("MagicBubbleBest" + k)));
 
-        Play();
+        Do("send GameManager init", "wait 4.5");
         Do(run);
+        Assert.True(Find("HUD/Finish").activeSelf);
         Assert.Equal(new[] { "65", "4", "6" }, new[] { "BestDistance", "BestStars", "BestStarTotal" }.Select(n => Get<UILabel>("HUD/Finish/" + n).text));
         Assert.False(Find("HUD/Finish/NewBest").activeSelf);
     }

@@ -17,7 +17,7 @@ internal static class Session
         return Capture(() => Assert.True(Program.Run(scene, TextReader.Null)));
     }
 
-    /// <summary>Runs the commands on the loaded scene; returns what they printed.</summary>
+    /// <summary>Runs the commands on the loaded scene; returns what they printed, errors included.</summary>
     public static string Do(params string[] commands)
     {
         return Capture(() => Array.ForEach(commands, Program.Execute));
@@ -26,8 +26,10 @@ internal static class Session
     private static string Capture(Action action)
     {
         TextWriter console = Console.Out;
+        TextWriter error = Console.Error;
         var output = new StringWriter();
         Console.SetOut(output);
+        Console.SetError(output);
         try
         {
             action();
@@ -35,6 +37,7 @@ internal static class Session
         finally
         {
             Console.SetOut(console);
+            Console.SetError(error);
         }
         return output.ToString();
     }
