@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Player component that counts distance, uses the collider state as its pause flag, and gives hit
-/// feedback.
+/// Player component that counts distance while its collider is on, and gives hit feedback.
 /// </summary>
 public class OlyRunManager : MonoBehaviour
 {
@@ -110,14 +109,14 @@ public class OlyRunManager : MonoBehaviour
 
     public void ShakeSoft()
     {
-        m_shakeTween.to = new Vector3(5f, 0f, 0f);
+        m_shakeTween.to = new Vector3(m_xShakeSoft, 0f, 0f);
         m_shakeTween.ResetToBeginning();
         m_shakeTween.PlayForward();
     }
 
     public void ShakeHard()
     {
-        m_shakeTween.to = new Vector3(15f, 0f, 0f);
+        m_shakeTween.to = new Vector3(m_xShakeHard, 0f, 0f);
         m_shakeTween.ResetToBeginning();
         m_shakeTween.PlayForward();
     }

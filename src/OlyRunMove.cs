@@ -93,7 +93,7 @@ public class OlyRunMove : MonoBehaviour
             // Lerp from 0 gives num2 * m_yMove * 0.01 * dt, so vertical speed is proportional to
             // the remaining distance to the lane.
             y = Mathf.Lerp(num, num2, m_yMove * 0.01f * Time.deltaTime);
-            if (Mathf.Abs(num2) < 0.0001f)
+            if (Mathf.Abs(num2) < m_deltaDist)
             {
                 m_isChangingLane = false;
             }
