@@ -81,10 +81,9 @@ public class ColoringManager : MonoBehaviour
 	{
 		init();
 		
-		string test = resourcesFolderName;
-		pictureOutline.mainTexture = Resources.Load(test+"piece_outline") as Texture2D;
-		Debug.Log(test+"piece_outline");
-		pictureArea.renderer.materials[0].mainTexture = Resources.Load(test + "piece_area") as Texture2D;
+		pictureOutline.mainTexture = Resources.Load(resourcesFolderName+"piece_outline") as Texture2D;
+		Debug.Log(resourcesFolderName+"piece_outline");
+		pictureArea.renderer.materials[0].mainTexture = Resources.Load(resourcesFolderName + "piece_area") as Texture2D;
 		// The paint texture is half the outline's size on each side, e.g. 2048x1536 gives
 		// 1024x768. ImageColoration matches pixels by index, so the area texture must have this
 		// same size.

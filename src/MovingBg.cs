@@ -14,16 +14,16 @@ public class MovingBg : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        float num = Time.deltaTime * 0.2f;
+        float scroll = Time.deltaTime * 0.2f;
         Rect uvRect = m_bgTexture.uvRect;
-        uvRect.x += num;
+        uvRect.x += scroll;
         if (uvRect.x > 1f)
         {
             uvRect.x -= 1f;
         }
         m_bgTexture.uvRect = uvRect;
         uvRect = m_haloTexture.uvRect;
-        uvRect.x += num * 0.5f;
+        uvRect.x += scroll * 0.5f;
         if (uvRect.x > 1f)
         {
             uvRect.x -= 1f;

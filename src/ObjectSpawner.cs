@@ -86,11 +86,11 @@ public class ObjectSpawner : MonoBehaviour
         m_acceleration *= 1f + m_accelerationOverTime * Time.deltaTime / m_acceleration;
         if (m_newBlockTimer < 0f)
         {
-            float num = 0f;
+            float blockOffset = 0f;
             if (m_freeBlocks.Count > 0)
             {
                 int index = Random.Range(0, m_freeBlocks.Count);
-                num = m_freeBlocks[index].offset;
+                blockOffset = m_freeBlocks[index].offset;
                 // Speed is fixed at spawn time, so blocks already moving keep their speed.
                 m_freeBlocks[index].Move(new Vector3((0f - m_moveSpeed) * m_acceleration, 0f, 0f));
                 m_movingBlocks.Add(m_freeBlocks[index]);
@@ -98,7 +98,7 @@ public class ObjectSpawner : MonoBehaviour
             }
             // The delay is (delay + block offset ± random) / acceleration, e.g. (1.5 + 0 + 0.2) /
             // 1.6 ≈ 1.06 s. The timer resets even when the pool is empty.
-            m_newBlockTimer = m_newBlockDelay + num;
+            m_newBlockTimer = m_newBlockDelay + blockOffset;
             if (m_randomOffset > 0f)
             {
                 m_newBlockTimer += Random.Range(0f - m_randomOffset, m_randomOffset);

@@ -47,8 +47,8 @@ public class OlyBubble : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter2D(Collider2D _col)
     {
-        OlyRunManager component = _col.GetComponent<OlyRunManager>();
-        if ((bool)component)
+        OlyRunManager player = _col.GetComponent<OlyRunManager>();
+        if ((bool)player)
         {
             m_bubbles.SetActive(value: false);
             m_particles.SetActive(value: true);

@@ -44,16 +44,16 @@ public class OlyRunMove : MonoBehaviour
         }
         set
         {
-            int num = value;
-            if (num < 0)
+            int lane = value;
+            if (lane < 0)
             {
-                num = 0;
+                lane = 0;
             }
-            else if (num >= m_laneHeights.Length)
+            else if (lane >= m_laneHeights.Length)
             {
-                num = m_laneHeights.Length - 1;
+                lane = m_laneHeights.Length - 1;
             }
-            m_indexLane = num;
+            m_indexLane = lane;
             m_isChangingLane = true;
         }
     }
@@ -82,18 +82,15 @@ public class OlyRunMove : MonoBehaviour
             // Decays the return speed each step, so the pull back toward the start position
             // weakens over time.
             m_xRealMove *= 1f - m_xSlowOverTime * Time.deltaTime;
-            float x = 0f;
-            float y = 0f;
             // Lerp clamps t to [0, 1]. x is the fraction of the gap to the start position that is
             // covered this step.
-            x = Mathf.Lerp(base.transform.localPosition.x, m_startPosition.localPosition.x, m_xRealMove * 0.0001f * Time.deltaTime) - base.transform.localPosition.x;
-            float num = 0f;
+            float x = Mathf.Lerp(base.transform.localPosition.x, m_startPosition.localPosition.x, m_xRealMove * 0.0001f * Time.deltaTime) - base.transform.localPosition.x;
             // Lane heights are fractions of 768: 0.6 gives a target y of 460.8 local units.
-            float num2 = m_laneHeights[m_indexLane] * 768f - base.transform.localPosition.y;
-            // Lerp from 0 gives num2 * m_yMove * 0.01 * dt, so vertical speed is proportional to
+            float laneGap = m_laneHeights[m_indexLane] * 768f - base.transform.localPosition.y;
+            // Lerp from 0 gives laneGap * m_yMove * 0.01 * dt, so vertical speed is proportional to
             // the remaining distance to the lane.
-            y = Mathf.Lerp(num, num2, m_yMove * 0.01f * Time.deltaTime);
-            if (Mathf.Abs(num2) < m_deltaDist)
+            float y = Mathf.Lerp(0f, laneGap, m_yMove * 0.01f * Time.deltaTime);
+            if (Mathf.Abs(laneGap) < m_deltaDist)
             {
                 m_isChangingLane = false;
             }

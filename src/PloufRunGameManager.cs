@@ -327,21 +327,21 @@ public class PloufRunGameManager : MonoBehaviour
     {
         // Distance is rounded seconds: 100.4 becomes 100, which gives two stars only above 100.
         distance = Mathf.RoundToInt(m_player.TravelDistance);
-        string text = "OlyRunBestDistance";
-        int num = 0;
+        string distKey = "OlyRunBestDistance";
+        int previousDist = 0;
         // The best is 0 when no value has been saved, so any positive first run is a new best.
-        if (ES2.Exists(text))
+        if (ES2.Exists(distKey))
         {
-            num = ES2.Load<int>(text);
+            previousDist = ES2.Load<int>(distKey);
         }
-        previousBestDistLabel.text = num.ToString("0");
+        previousBestDistLabel.text = previousDist.ToString("0");
         scoreDone = 0;
         // displayStars runs as the finish callback of the counter animation.
         counterDistLabel.GetComponent<LabelIncrementDisplay>().startIncrement(distance, displayStars);
-        if (distance > num)
+        if (distance > previousDist)
         {
             newBestScoreObject.SetActive(value: true);
-            ES2.Save(distance, text);
+            ES2.Save(distance, distKey);
         }
         else
         {

@@ -68,10 +68,10 @@ public class SpriteAlphaController : MonoBehaviour
             }
             // Alpha moves by this frame's share of totalDuration, so a fade from 0 to 1 takes
             // totalDuration seconds. A non-positive value is replaced above for the division.
-            float num = Time.deltaTime / totalDuration;
+            float step = Time.deltaTime / totalDuration;
             if (increasing)
             {
-                sprite.alpha += num;
+                sprite.alpha += step;
                 if (sprite.alpha >= 1f)
                 {
                     // Alpha is clamped before the callback runs, so the callback sees exactly 1.
@@ -85,7 +85,7 @@ public class SpriteAlphaController : MonoBehaviour
             }
             else
             {
-                sprite.alpha -= num;
+                sprite.alpha -= step;
                 if (sprite.alpha <= 0f)
                 {
                     sprite.alpha = 0f;

@@ -25,10 +25,10 @@ public class TriggerBlockEnd : MonoBehaviour
     /// </summary>
     private void OnTriggerStay2D(Collider2D _col)
     {
-        OlyRunManager component = _col.GetComponent<OlyRunManager>();
-        if ((bool)component && component.onLoose != null)
+        OlyRunManager player = _col.GetComponent<OlyRunManager>();
+        if ((bool)player && player.onLoose != null)
         {
-            component.onLoose();
+            player.onLoose();
         }
     }
 }

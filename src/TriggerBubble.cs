@@ -7,10 +7,10 @@ public class TriggerBubble : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter2D(Collider2D _col)
     {
-        ChloeSpaceManager component = _col.GetComponent<ChloeSpaceManager>();
-        if ((bool)component)
+        ChloeSpaceManager player = _col.GetComponent<ChloeSpaceManager>();
+        if ((bool)player)
         {
-            component.onBubbleTouched();
+            player.onBubbleTouched();
             base.gameObject.SetActive(value: false);
         }
     }

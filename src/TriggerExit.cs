@@ -7,10 +7,10 @@ public class TriggerExit : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter2D(Collider2D _col)
     {
-        ChloeSpaceManager component = _col.GetComponent<ChloeSpaceManager>();
-        if ((bool)component)
+        ChloeSpaceManager player = _col.GetComponent<ChloeSpaceManager>();
+        if ((bool)player)
         {
-            component.onExitReached();
+            player.onExitReached();
         }
     }
 }

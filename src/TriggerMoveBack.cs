@@ -14,10 +14,10 @@ public class TriggerMoveBack : MonoBehaviour
     /// </summary>
     private void OnTriggerStay2D(Collider2D _col)
     {
-        OlyRunManager component = _col.GetComponent<OlyRunManager>();
-        if ((bool)component)
+        OlyRunManager player = _col.GetComponent<OlyRunManager>();
+        if ((bool)player)
         {
-            component.transform.Translate(m_moveForce * Time.deltaTime);
+            player.transform.Translate(m_moveForce * Time.deltaTime);
         }
     }
 
@@ -26,10 +26,10 @@ public class TriggerMoveBack : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter2D(Collider2D _col)
     {
-        OlyRunManager component = _col.GetComponent<OlyRunManager>();
-        if (component != null)
+        OlyRunManager player = _col.GetComponent<OlyRunManager>();
+        if (player != null)
         {
-            component.ShakeSoft();
+            player.ShakeSoft();
             m_shockSound.playAsFx();
         }
     }

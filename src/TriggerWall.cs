@@ -7,10 +7,10 @@ public class TriggerWall : MonoBehaviour
     /// </summary>
     private void OnCollisionEnter2D(Collision2D _col)
     {
-        ChloeSpaceManager component = _col.gameObject.GetComponent<ChloeSpaceManager>();
-        if ((bool)component)
+        ChloeSpaceManager player = _col.gameObject.GetComponent<ChloeSpaceManager>();
+        if ((bool)player)
         {
-            component.onWallHit();
+            player.onWallHit();
         }
     }
 }
