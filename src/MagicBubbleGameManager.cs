@@ -548,7 +548,7 @@ public class MagicBubbleGameManager : MonoBehaviour
 			float starRatio = 0;
 			if(starTotal > 0)
 			{
-				starRatio = (float)star/(float)starTotal;
+				starRatio = (float)star/starTotal;
 			}
 			
 			int starCount = 0;

@@ -32,7 +32,7 @@ public class MovingObject : MonoBehaviour
 
     private void Awake()
     {
-        m_transform = base.transform;
+        m_transform = transform;
         Stop();
     }
 
@@ -47,7 +47,7 @@ public class MovingObject : MonoBehaviour
     public void Move(Vector3 _power)
     {
         m_movePower = _power;
-        base.enabled = true;
+        enabled = true;
     }
 
     /// <summary>
@@ -71,7 +71,7 @@ public class MovingObject : MonoBehaviour
     public void Stop()
     {
         // Also clears the pause, so the next Move is not frozen.
-        base.enabled = false;
+        enabled = false;
         m_isPaused = false;
     }
 

@@ -31,7 +31,7 @@ public class ObjectSpawner : MonoBehaviour
     {
         // Stays idle until Init. Disabling the spawner also pauses its moving blocks through
         // OnDisable.
-        base.enabled = false;
+        enabled = false;
         for (int i = 0; i < m_freeBlocks.Count; i++)
         {
             m_freeBlocks[i].Spawner = this;
@@ -43,7 +43,7 @@ public class ObjectSpawner : MonoBehaviour
     {
         m_newBlockTimer = m_newBlockDelay;
         m_acceleration = 1f;
-        base.enabled = true;
+        enabled = true;
     }
 
     public void Reset()
@@ -92,7 +92,7 @@ public class ObjectSpawner : MonoBehaviour
                 int index = Random.Range(0, m_freeBlocks.Count);
                 blockOffset = m_freeBlocks[index].offset;
                 // Speed is fixed at spawn time, so blocks already moving keep their speed.
-                m_freeBlocks[index].Move(new Vector3((0f - m_moveSpeed) * m_acceleration, 0f, 0f));
+                m_freeBlocks[index].Move(new Vector3(-m_moveSpeed * m_acceleration, 0f, 0f));
                 m_movingBlocks.Add(m_freeBlocks[index]);
                 m_freeBlocks.RemoveAt(index);
             }
@@ -101,7 +101,7 @@ public class ObjectSpawner : MonoBehaviour
             m_newBlockTimer = m_newBlockDelay + blockOffset;
             if (m_randomOffset > 0f)
             {
-                m_newBlockTimer += Random.Range(0f - m_randomOffset, m_randomOffset);
+                m_newBlockTimer += Random.Range(-m_randomOffset, m_randomOffset);
             }
             m_newBlockTimer /= m_acceleration;
         }

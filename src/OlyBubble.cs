@@ -27,18 +27,18 @@ public class OlyBubble : MonoBehaviour
 
     private void OnDisable()
     {
-        base.transform.localPosition = m_startPos;
+        transform.localPosition = m_startPos;
         m_moving.enabled = false;
     }
 
     public void RunBubbles()
     {
-        base.transform.localPosition = m_startPos;
+        transform.localPosition = m_startPos;
         m_moving.enabled = true;
-        m_bubbles.SetActive(value: true);
+        m_bubbles.SetActive(true);
         // The burst particles stay stopped and hidden until the player touches the bubble.
         m_particles.particleSystem.Stop();
-        m_particles.SetActive(value: false);
+        m_particles.SetActive(false);
     }
 
     /// <summary>
@@ -48,10 +48,10 @@ public class OlyBubble : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D _col)
     {
         OlyRunManager player = _col.GetComponent<OlyRunManager>();
-        if ((bool)player)
+        if (player)
         {
-            m_bubbles.SetActive(value: false);
-            m_particles.SetActive(value: true);
+            m_bubbles.SetActive(false);
+            m_particles.SetActive(true);
             m_particles.particleSystem.Play();
             m_particles.particleSystem.enableEmission = true;
             m_bubbleSound.playAsFx();

@@ -84,9 +84,9 @@ public class OlyRunMove : MonoBehaviour
             m_xRealMove *= 1f - m_xSlowOverTime * Time.deltaTime;
             // Lerp clamps t to [0, 1]. x is the fraction of the gap to the start position that is
             // covered this step.
-            float x = Mathf.Lerp(base.transform.localPosition.x, m_startPosition.localPosition.x, m_xRealMove * 0.0001f * Time.deltaTime) - base.transform.localPosition.x;
+            float x = Mathf.Lerp(transform.localPosition.x, m_startPosition.localPosition.x, m_xRealMove * 0.0001f * Time.deltaTime) - transform.localPosition.x;
             // Lane heights are fractions of 768: 0.6 gives a target y of 460.8 local units.
-            float laneGap = m_laneHeights[m_indexLane] * 768f - base.transform.localPosition.y;
+            float laneGap = m_laneHeights[m_indexLane] * 768f - transform.localPosition.y;
             // Lerp from 0 gives laneGap * m_yMove * 0.01 * dt, so vertical speed is proportional to
             // the remaining distance to the lane.
             float y = Mathf.Lerp(0f, laneGap, m_yMove * 0.01f * Time.deltaTime);

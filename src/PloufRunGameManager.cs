@@ -143,7 +143,7 @@ public class PloufRunGameManager : MonoBehaviour
         {
             m_bubbles[i].enabled = false;
         }
-        outOfTimeCollider.SetActive(value: true);
+        outOfTimeCollider.SetActive(true);
         if (displayHelp)
         {
             startGameSession();
@@ -173,7 +173,7 @@ public class PloufRunGameManager : MonoBehaviour
 
     private void prepareEnd()
     {
-        finishGameObject.SetActive(value: true);
+        finishGameObject.SetActive(true);
         stopTime();
         endScore();
     }
@@ -192,8 +192,8 @@ public class PloufRunGameManager : MonoBehaviour
         {
             m_spawners[i].Reset();
         }
-        outOfTimeCollider.SetActive(value: true);
-        finishGameObject.SetActive(value: false);
+        outOfTimeCollider.SetActive(true);
+        finishGameObject.SetActive(false);
         gameRunning = false;
         Debug.Log("timer running = false");
         distance = 0;
@@ -215,14 +215,14 @@ public class PloufRunGameManager : MonoBehaviour
 
     private void launchHelp()
     {
-        helpObject.SetActive(value: true);
+        helpObject.SetActive(true);
     }
 
     public void helpIsDone()
     {
         pauseButton.SetActive(true);
         helpObject.SetActive(false);
-        outOfTimeCollider.SetActive(value: true);
+        outOfTimeCollider.SetActive(true);
         displayHelp = false;
         Debug.Log("display help = false");
         CancelInvoke("countdown");
@@ -250,7 +250,7 @@ public class PloufRunGameManager : MonoBehaviour
             Invoke("countdown", 0.7f);
             return;
         }
-        outOfTimeCollider.SetActive(value: false);
+        outOfTimeCollider.SetActive(false);
         for (int i = 0; i < m_bubbles.Length; i++)
         {
             m_bubbles[i].enabled = true;
@@ -340,12 +340,12 @@ public class PloufRunGameManager : MonoBehaviour
         counterDistLabel.GetComponent<LabelIncrementDisplay>().startIncrement(distance, displayStars);
         if (distance > previousDist)
         {
-            newBestScoreObject.SetActive(value: true);
+            newBestScoreObject.SetActive(true);
             ES2.Save(distance, distKey);
         }
         else
         {
-            newBestScoreObject.SetActive(value: false);
+            newBestScoreObject.SetActive(false);
         }
         starHandler.reset();
     }

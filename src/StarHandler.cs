@@ -12,7 +12,7 @@ public class StarHandler : MonoBehaviour
     {
         for (int i = 0; i < m_stars.Length; i++)
         {
-            m_stars[i].SetActive(value: false);
+            m_stars[i].SetActive(false);
         }
     }
 
@@ -20,7 +20,7 @@ public class StarHandler : MonoBehaviour
     {
         for (int i = 0; i < _count && i < m_stars.Length; i++)
         {
-            m_stars[i].SetActive(value: true);
+            m_stars[i].SetActive(true);
         }
     }
 }

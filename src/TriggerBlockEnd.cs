@@ -13,7 +13,7 @@ public class TriggerBlockEnd : MonoBehaviour
         {
             movingObject = _col.GetComponentInParent<MovingObject>();
         }
-        if ((bool)movingObject)
+        if (movingObject)
         {
             movingObject.Stop();
             movingObject.AddToSpawner();
@@ -26,7 +26,7 @@ public class TriggerBlockEnd : MonoBehaviour
     private void OnTriggerStay2D(Collider2D _col)
     {
         OlyRunManager player = _col.GetComponent<OlyRunManager>();
-        if ((bool)player && player.onLoose != null)
+        if (player && player.onLoose != null)
         {
             player.onLoose();
         }

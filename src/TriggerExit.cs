@@ -8,7 +8,7 @@ public class TriggerExit : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D _col)
     {
         ChloeSpaceManager player = _col.GetComponent<ChloeSpaceManager>();
-        if ((bool)player)
+        if (player)
         {
             player.onExitReached();
         }

@@ -15,7 +15,7 @@ public class TriggerMoveBack : MonoBehaviour
     private void OnTriggerStay2D(Collider2D _col)
     {
         OlyRunManager player = _col.GetComponent<OlyRunManager>();
-        if ((bool)player)
+        if (player)
         {
             player.transform.Translate(m_moveForce * Time.deltaTime);
         }

@@ -8,10 +8,10 @@ public class TriggerStar : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D _col)
     {
         ChloeSpaceManager player = _col.GetComponent<ChloeSpaceManager>();
-        if ((bool)player)
+        if (player)
         {
             player.onStarTouched();
-            base.gameObject.SetActive(value: false);
+            gameObject.SetActive(false);
         }
     }
 }

@@ -8,7 +8,7 @@ public class TriggerWall : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D _col)
     {
         ChloeSpaceManager player = _col.gameObject.GetComponent<ChloeSpaceManager>();
-        if ((bool)player)
+        if (player)
         {
             player.onWallHit();
         }
