@@ -5,7 +5,7 @@ public class DrawingsHUDManager : MonoBehaviour
 	
 	Collection currentCollection;
 	public ColoringManager coloringManager;
-	private UISprite[] drawings;
+	private UISprite[] thumbnails;
 	
 	
 	void Start()
@@ -22,29 +22,29 @@ public class DrawingsHUDManager : MonoBehaviour
 		currentCollection = _sender.GetComponent<Collection>();
 		
 		// Thumbnail sprites are found by tag once and then reused for every collection.
-		if(drawings == null)
+		if(thumbnails == null)
 		{
-			GameObject[] drawingsGO = GameObject.FindGameObjectsWithTag("thumbnail");
-			drawings = new UISprite[drawingsGO.Length];
+			GameObject[] thumbnailObjects = GameObject.FindGameObjectsWithTag("thumbnail");
+			thumbnails = new UISprite[thumbnailObjects.Length];
 			
-			for(int i = 0; i < drawingsGO.Length ; i++)
+			for(int i = 0; i < thumbnailObjects.Length ; i++)
 			{
-				drawings[i] = drawingsGO[i].GetComponent<UISprite>();
+				thumbnails[i] = thumbnailObjects[i].GetComponent<UISprite>();
 			}
 		}
 		
-		currentCollection.Populate(drawings);
+		currentCollection.Populate(thumbnails);
 	}
 	
 	public void SelectDrawings(GameObject _sender)
 	{
 		Resources.UnloadUnusedAssets();
 		
-		for(int i = 0; i <= drawings.Length-1; i++)
+		for(int i = 0; i <= thumbnails.Length-1; i++)
 		{
 			// Thumbnail slot i opens drawing i of the current collection. A slot past the collection's
 			// drawings only keeps an old sprite and opens nothing.
-			if(drawings[i].gameObject == _sender && i < currentCollection.data.drawings.Length)
+			if(thumbnails[i].gameObject == _sender && i < currentCollection.data.drawings.Length)
 			{
 				coloringManager.GeneratePicture(currentCollection.data.drawings[i].path);
 				break;
